@@ -71,8 +71,8 @@ public class PlaySetting : MonoBehaviour {
         BackButton.interactable = false;
         difficultyList.interactable = false;
         tutorialButton.interactable = false;
-        // The coroutine is started by name so it can be stopped by name; the argument is not used
-        // inside, so play and tutorial load the same scene.
+        // The coroutine is started by name so it can be stopped by name; the argument is the
+        // build index to load: 1 the play scene, 2 the tutorial.
         StartCoroutine("Load", 1);
     }
 
@@ -83,7 +83,7 @@ public class PlaySetting : MonoBehaviour {
     }
 
     private IEnumerator Load(int i) {
-        async = SceneManager.LoadSceneAsync("PlayScene");
+        async = SceneManager.LoadSceneAsync(i);
         async.allowSceneActivation = true;
         yield return async;
     }

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FireSound : MonoBehaviour {
+    private void Fire() {
+        GetComponent<AudioSource>().Play();
+    }
+}
