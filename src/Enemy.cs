@@ -16,11 +16,13 @@ public abstract class Enemy : MonoBehaviour {
     public int hitTime;
     private float lying;
     private bool dead;
+    protected IEnumerator itemTimer;
 
     private void Start() {
         itemHovering.SetActive(carryItem);
         if (carryItem) {
-            StartCoroutine(TimerToGetItem());
+            itemTimer = TimerToGetItem();
+            StartCoroutine(itemTimer);
         }
     }
 

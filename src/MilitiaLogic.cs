@@ -25,7 +25,7 @@ public class MilitiaLogic : Enemy {
                 // A bullet hit returns the carried item to the player's stock; an explosion drops
                 // it without credit.
                 WeaponManager.instance.IncreaseItem(itemCode);
-                StopCoroutine(TimerToGetItem());
+                StopCoroutine(itemTimer);
             }
         }
     }
@@ -41,7 +41,7 @@ public class MilitiaLogic : Enemy {
             if (carryItem) {
                 carryItem = false;
                 itemHovering.SetActive(false);
-                StopCoroutine(TimerToGetItem());
+                StopCoroutine(itemTimer);
             }
         }
     }
