@@ -33,6 +33,11 @@ public class Tutorial : MonoBehaviour {
         if (i == 2)
         {
             text.text = "Now try lay down some mines .\n Tap on the yeallow band that just appear.";
+            // Leaving step 1 ends the blinking, as a drag does.
+            StopCoroutine("BlurRotate");
+            Color clor = aimImage.color;
+            clor.a = 1;
+            aimImage.color = clor;
         }
         if (i == 3)
         {
