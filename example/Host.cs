@@ -177,7 +177,7 @@ public static class Host {
             tutor.button = Click("TutorialEnd", tutor.LoadScene).gameObject;
             tutor.button.SetActive(false);
             tutor.test = Militia("TestEnemy");
-            tutor.test.AddComponent<note2>().tutor = tutor;
+            tutor.test.AddComponent<Note2>().tutor = tutor;
             tutor.test.SetActive(false);
             Body("Note1", 5).AddComponent<Note1>().tutor = tutor;
             drag += point => tutor.StopTutor1();

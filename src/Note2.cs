@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class note2 : MonoBehaviour {
+public class Note2 : MonoBehaviour {
 
     public Tutorial tutor;
 
