@@ -51,7 +51,7 @@ public abstract class Enemy : MonoBehaviour {
     }
 
     // Readies the ragdoll: a hard blow can now tear a limb off.
-    public void SetJoint1() {
+    public void SetJoints() {
         foreach (var joint in joints) {
             joint.breakForce = breakForce;
         }

@@ -9,7 +9,7 @@ public class MilitiaLogic : Enemy {
         if (anim.enabled) {
             hitTime += 1;
             walk = false;
-            SetJoint1();
+            SetJoints();
 
             // Disabling the animator hands the body to physics; it also makes later Hit or Explode
             // calls no-ops.
@@ -35,7 +35,7 @@ public class MilitiaLogic : Enemy {
             // An explosion counts as two hits against one for a bullet.
             hitTime += 2;
             walk = false;
-            SetJoint1();
+            SetJoints();
             anim.enabled = false;
             countTimeLying = true;
             if (carryItem) {
