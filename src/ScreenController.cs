@@ -26,16 +26,14 @@ public class ScreenController : MonoBehaviour {
 
         cameraSize = Camera.main.orthographicSize;
 
-        var screenHeight = (float)Screen.height;
-        var screenWidth = (float)Screen.width;
         // World units per pixel: an orthographic size of 5 on a 1000-pixel-high screen gives 0.01.
-        var screenRatio = (2 * cameraSize) / screenHeight;
+        var screenRatio = 2 * cameraSize / Screen.height;
         // The UI strip height in pixels is converted to world units and kept clear of the play
         // area.
         var heightBuffer = UIHeight * screenRatio;
 
         // boundZ is the visible world width; enemies spawn near its far end.
-        boundZ = screenRatio * screenWidth;
+        boundZ = screenRatio * Screen.width;
 
         Camera.main.transform.position = new Vector3(5, cameraSize - heightBuffer, boundZ / 2 - 1);
 
@@ -44,9 +42,7 @@ public class ScreenController : MonoBehaviour {
         // Plane scale is the covered size divided by the plane's base dimensions.
         plane.transform.localScale = new Vector3(boundZ / 10.24f, planeHeight / 4.7f, 1);
 
-        Vector3 spawnPos = Vector3.zero;
-        spawnPos.z = boundZ - 1;
         // Spawning starts only after the bounds are known.
-        SpawnManage.instance.SetSpawnPointAndStart(spawnPos);
+        SpawnManage.instance.SetSpawnPointAndStart(new Vector3(0, 0, boundZ - 1));
     }
 }
